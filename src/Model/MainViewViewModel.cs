@@ -17,6 +17,7 @@ namespace TEAM.Db4oManagementStudio.View.Model
         protected QueryDataModel QueryInternal;
         protected bool AreResultsExpandedInternal;
         protected bool AreFiltersExpandedInternal;
+        protected IObjectContainer ObjectContainerInternal;
 
         public MainViewViewModel()
         {
@@ -101,28 +102,32 @@ namespace TEAM.Db4oManagementStudio.View.Model
                 // Earlier results are cleared first so a failed query leaves an empty list.
                 QueryResult.Clear();
 
+                // db4o locks the file while it is open, so the previous container is closed first.
+                if (ObjectContainerInternal != null)
+                {
+                    ObjectContainerInternal.Close();
+                }
+
                 var configuration = Db4oEmbedded.NewConfiguration();
 
-                // Depth 0 means no store updates cascade, and activation depth 1 loads only the
-                // top level of each object.
-                configuration.Common.UpdateDepth = 0;
+                // Depth 1 lets a store write the fields of the stored object itself, and
+                // activation depth 1 loads only the top level of each object.
+                configuration.Common.UpdateDepth = 1;
                 configuration.Common.ActivationDepth = 1;
-                // The container is closed on leaving this block, so the results hold objects from
-                // a closed database.
-                using (var oc = Db4oEmbedded.OpenFile(configuration, DatabasePath))
-                {
-                    // A query without constraints returns every stored object; filtering by type
-                    // happens afterwards in memory.
-                    var result = oc.Query().Execute();
+                // The container stays open, so the results can be saved to it.
+                ObjectContainerInternal = Db4oEmbedded.OpenFile(configuration, DatabasePath);
 
-                    // The foreach cast throws if a result is not a GenericObject, and the error is
-                    // reported in the message box.
-                    foreach (GenericObject genericObject in result)
+                // A query without constraints returns every stored object; filtering by type
+                // happens afterwards in memory.
+                var result = Query.GetQuery(ObjectContainerInternal).Execute();
+
+                // The foreach cast throws if a result is not a GenericObject, and the error is
+                // reported in the message box.
+                foreach (GenericObject genericObject in result)
+                {
+                    if (Query.Matches(genericObject))
                     {
-                        if (Query.Matches(genericObject))
-                        {
-                            QueryResult.Add(new GenericObjectDataModel(genericObject));
-                        }
+                        QueryResult.Add(new GenericObjectDataModel(genericObject));
                     }
                 }
 
@@ -142,6 +147,19 @@ namespace TEAM.Db4oManagementStudio.View.Model
 
         protected void SaveChanges()
         {
+            try
+            {
+                // Stores each result object in the container of the last query.
+                foreach (var genericObjectDataModel in QueryResult)
+                {
+                    ObjectContainerInternal.Store(genericObjectDataModel.Source);
+                }
+                ObjectContainerInternal.Commit();
+            }
+            catch (Exception x)
+            {
+                MessageBox.Show("ERROR saving objects to database: " + x.ToString());
+            }
         }
 
     }
