@@ -20,9 +20,16 @@ namespace TEAM.Db4oManagementStudio.View
 
             Control controlToSetTheCommandBindingsOn = parentWindow ?? (Control)this;
 
-            // Only this control's own bindings are cleared; bindings added to the parent window
-            // stay there.
+            // The old view model's bindings are taken off the window or this control.
             CommandBindings.Clear();
+            var oldViewModelBase = oldContent as Model.ViewModelBase;
+            if (oldViewModelBase != null)
+            {
+                foreach (var commandBinding in oldViewModelBase.CommandBindings)
+                {
+                    controlToSetTheCommandBindingsOn.CommandBindings.Remove(commandBinding);
+                }
+            }
             var viewModelBase = newContent as Model.ViewModelBase;
             if (viewModelBase != null)
             {
@@ -39,7 +46,7 @@ namespace TEAM.Db4oManagementStudio.View
 
         private Window GetParentWindow()
         {
-            var p = Parent;
+            DependencyObject p = this;
             do
             {
                 p = LogicalTreeHelper.GetParent(p);

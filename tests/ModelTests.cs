@@ -86,8 +86,9 @@ namespace TEAM.Db4oManagementStudio.View.Tests
         [Fact]
         public void EditInPlaceWritesTheObjectAndNotifies()
         {
-            var name = new GenericObjectDataModel(person).Fields
-                .OfType<GenericObjectSimpleFieldDataModel>().Single(f => f.Name == "Name");
+            var fields = new GenericObjectDataModel(person).Fields
+                .OfType<GenericObjectSimpleFieldDataModel>().ToDictionary(f => f.Name);
+            var name = fields["Name"];
             var changed = new List<string>();
             name.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
 
@@ -95,6 +96,10 @@ namespace TEAM.Db4oManagementStudio.View.Tests
 
             Assert.Equal("Bob", name.GenericField.Get(person));
             Assert.Equal(new[] { "Value" }, changed);
+
+            fields["Age"].Value = "43";
+
+            Assert.Equal(43, fields["Age"].GenericField.Get(person));
         }
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using Db4objects.Db4o.Reflect;
+using Db4objects.Db4o.Reflect.Net;
 using Db4objects.Db4o.Reflect.Generic;
 
 namespace TEAM.Db4oManagementStudio.View.Model
@@ -30,9 +32,9 @@ namespace TEAM.Db4oManagementStudio.View.Model
             set
             {
                 Assign(value, ref ValueInternal, () => Value);
-                // Writes the text into the in-memory object as a string; this happens even when
-                // Assign found no change.
-                GenericField.Set(Source, value);
+                // Writes the text, converted to the field's type, into the in-memory object; this
+                // happens even when Assign found no change.
+                GenericField.Set(Source, Convert.ChangeType(value, NetReflector.ToNative(GenericField.GetFieldType())));
             }
         }
 
