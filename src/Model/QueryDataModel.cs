@@ -42,8 +42,7 @@ namespace TEAM.Db4oManagementStudio.View.Model
 
         public IQuery GetQuery(IObjectContainer objectContainer)
         {
-            var r = objectContainer.Query();
-            return r;
+            return objectContainer.Query();
         }
     }
 }
