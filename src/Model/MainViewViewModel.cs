@@ -79,7 +79,6 @@ namespace TEAM.Db4oManagementStudio.View.Model
         {
             var openFileDialog = new OpenFileDialog();
             openFileDialog.CheckPathExists = true;
-            openFileDialog.CheckPathExists = true;
             openFileDialog.DefaultExt = "yap";
             openFileDialog.DereferenceLinks = true;
             openFileDialog.Multiselect = false;
